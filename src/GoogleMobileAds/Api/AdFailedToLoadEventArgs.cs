@@ -1,0 +1,16 @@
+/*
+ * Event data that carries one settable text Message for ad-load failure handlers.
+ */
+using System;
+
+namespace GoogleMobileAds.Api
+{
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        public string Message
+        {
+            get;
+            set;
+        }
+    }
+}

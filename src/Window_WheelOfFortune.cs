@@ -1,0 +1,19 @@
+public class Window_WheelOfFortune : WindowBase
+{
+	protected override float get_shadow_alfa() {
+		return 0.88f;
+	}
+
+	public override EGameWindow GetWindowType()
+	{
+		return EGameWindow.wnd_wheel_fortune;
+	}
+
+	protected override bool CanShowBanner()
+	{
+		return true;
+	}
+
+	public override void OnBack(){
+	}
+}
