@@ -30,7 +30,7 @@ public class Window_Promo : WindowBase
 
     public static readonly string COUNT_URL = "http://promo-stats.example/ads/shown.json";
 
-    protected override float get_shadow_alfa() {
+    internal override float get_shadow_alfa() {
         return 0.88f;
     }
 

@@ -7,7 +7,7 @@ public class Window_RateUs : WindowBase
         return EGameWindow.wnd_rate_us;
     }
 
-    protected override bool CanShowBanner()
+    internal override bool CanShowBanner()
     {
         return true;
     }

@@ -13,7 +13,7 @@ public class Window_Settings : WindowBase
         return EGameWindow.wnd_settings;
     }
 
-	protected override bool CanShowBanner()
+	internal override bool CanShowBanner()
 	{
 		return true;
 	}

@@ -1,6 +1,6 @@
 public class Window_WheelOfFortune : WindowBase
 {
-	protected override float get_shadow_alfa() {
+	internal override float get_shadow_alfa() {
 		return 0.88f;
 	}
 
@@ -9,7 +9,7 @@ public class Window_WheelOfFortune : WindowBase
 		return EGameWindow.wnd_wheel_fortune;
 	}
 
-	protected override bool CanShowBanner()
+	internal override bool CanShowBanner()
 	{
 		return true;
 	}

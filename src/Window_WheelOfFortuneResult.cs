@@ -22,7 +22,7 @@ public class Window_WheelOfFortuneResult : WindowBase
         return EGameWindow.wnd_win_wheel_fortune;
     }
 
-    protected override bool CanShowBanner()
+    internal override bool CanShowBanner()
     {
         return true;
     }

@@ -20,7 +20,7 @@ public class Window_WinBigWin : WindowBase
 		return EGameWindow.wnd_big_win;
 	}
 
-	protected override bool CanShowBanner()
+	internal override bool CanShowBanner()
 	{
 		return false;
 	}

@@ -19,7 +19,7 @@ public class Window_WinMegaWin : WindowBase
 		return EGameWindow.wnd_mega_win;
 	}
 
-	protected override bool CanShowBanner()
+	internal override bool CanShowBanner()
 	{
 		return false;
 	}
