@@ -114,6 +114,6 @@ public class AnimationInfo
 
 	public void SetAtlas()
 	{
-		
+		atlas = UISlotController.instance.bonusAtlas;
 	}
 }

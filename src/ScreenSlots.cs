@@ -90,6 +90,29 @@ public class ScreenSlots : ScreenBase
         Application.OpenURL(CustomAdsHandlar.interstitialUrl);
     }
 
+    void on_settings()
+    {
+        WindowManager.show_window(EGameWindow.wnd_settings);
+    }
+
+    void on_help()
+    {
+        WindowManager.show_window(EGameWindow.wnd_help);
+    }
+
+    void on_shop()
+    {
+        WindowManager.show_window(EGameWindow.wnd_shop);
+    }
+
+    void on_promo()
+    {
+        if (SpinCounter.CheckPromo())
+        {
+            WindowManager.show_window(EGameWindow.wnd_promo);
+        }
+    }
+
     public override void OnBack()
     {
         if (UISpinButton.AutoMode)

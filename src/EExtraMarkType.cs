@@ -1,0 +1,8 @@
+public enum EExtraMarkType
+{
+	mark,
+	bonus,
+	cherry,
+	wild,
+	bar
+}

@@ -1,0 +1,19 @@
+public enum EGameWindow
+{
+	wnd_invalid,
+	wnd_level_up,
+	wnd_mega_win,
+	wnd_big_win,
+	wnd_bonus_by_timer,
+	wnd_bonus_game,
+	wnd_wheel_fortune,
+	wnd_win_wheel_fortune,
+	wnd_add_found,
+	wnd_add_gems,
+	wnd_shop,
+	wnd_rate_us,
+	wnd_promo,
+	wnd_settings,
+	wnd_help,
+	wnd_banner
+}

@@ -1,0 +1,6 @@
+public enum EScreen
+{
+	invalid,
+	slots,
+	match3
+}
