@@ -38,8 +38,8 @@ public class CustomAdDownloader : MonoBehaviour
 
 		CustomAdsHandlar.bannerUrl = banner.ToString("url");
 		CustomAdsHandlar.interstitialUrl = interstitial.ToString("url");
-		CustomAdsHandlar.bannerImage = bannerImage;
-		CustomAdsHandlar.interstitialImage = interstitialImage;
+		CustomAdsHandlar.bannerImage = bannerImage.bytes;
+		CustomAdsHandlar.interstitialImage = interstitialImage.bytes;
 		CustomAdsHandlar.active = true;
 	}
 }

@@ -8,8 +8,8 @@ public class CustomAdsHandlar : MonoBehaviour
 	public static string bannerUrl;
 	public static string interstitialUrl;
 
-	internal static WWW bannerImage;
-	internal static WWW interstitialImage;
+	internal static byte[] bannerImage;
+	internal static byte[] interstitialImage;
 
 	static GameObject banner;
 
@@ -28,7 +28,7 @@ public class CustomAdsHandlar : MonoBehaviour
 			banner.transform.localScale = Vector3.one;
 			UITexture texture = banner.AddComponent<UITexture>();
 			texture.material = new Material(Shader.Find("Unlit/Transparent Colored"));
-			texture.material.mainTexture = bannerImage.texture;
+			texture.material.mainTexture = LoadTexture(bannerImage);
 			texture.MakePixelPerfect();
 			banner.AddComponent<BoxCollider>();
 			banner.AddComponent<CustomAdsHandlar>();
@@ -47,7 +47,14 @@ public class CustomAdsHandlar : MonoBehaviour
 	// Window_Banner destroys the texture it shows on close, so each showing gets a new one.
 	public static void ShowInterstitial()
 	{
-		WindowManager.show_window(EGameWindow.wnd_banner, new Banner { texture = interstitialImage.texture, url = interstitialUrl });
+		WindowManager.show_window(EGameWindow.wnd_banner, new Banner { texture = LoadTexture(interstitialImage), url = interstitialUrl });
+	}
+
+	static Texture2D LoadTexture(byte[] image)
+	{
+		Texture2D texture = new Texture2D(2, 2);
+		texture.LoadImage(image);
+		return texture;
 	}
 
 	void OnClick()

@@ -7,13 +7,7 @@ namespace ChartboostSDK
 {
 	public class CBLocation
 	{
-		public static readonly CBLocation Default = new CBLocation("Default");
-
-		readonly string name;
-
-		public CBLocation(string name) { this.name = name; }
-
-		public override string ToString() { return name; }
+		public static readonly CBLocation Default = new CBLocation();
 	}
 
 	public class Chartboost : MonoBehaviour

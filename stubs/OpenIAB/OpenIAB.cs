@@ -18,13 +18,13 @@ namespace OnePF
 			Later.Send(MANAGER, "OnBillingSupported", "");
 		}
 
-		// No store here knows the items or their prices: the inventory holds no purchases and no details.
+		// No store here knows the items or their prices: the inventory holds no details.
 		public static void queryInventory(string[] skus)
 		{
 			Later.Send(MANAGER, "OnQueryInventorySucceeded", "{}");
 		}
 
-		public static void purchaseProduct(string sku, string developerPayload = "")
+		public static void purchaseProduct(string sku)
 		{
 			Later.Send(MANAGER, "OnPurchaseFailed", "1|Not paid: " + sku);
 		}

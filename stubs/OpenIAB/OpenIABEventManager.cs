@@ -8,9 +8,7 @@ namespace OpenIAB
 	public class OpenIABEventManager : MonoBehaviour
 	{
 		public static event Action billingSupportedEvent;
-		public static event Action<string> billingNotSupportedEvent;
 		public static event Action<Inventory> queryInventorySucceededEvent;
-		public static event Action<string> queryInventoryFailedEvent;
 		public static event Action<Purchase> purchaseSucceededEvent;
 		public static event Action<int, string> purchaseFailedEvent;
 
@@ -19,22 +17,12 @@ namespace OpenIAB
 			if (billingSupportedEvent != null) billingSupportedEvent();
 		}
 
-		void OnBillingNotSupported(string error)
-		{
-			if (billingNotSupportedEvent != null) billingNotSupportedEvent(error);
-		}
-
 		void OnQueryInventorySucceeded(string json)
 		{
 			if (queryInventorySucceededEvent != null) queryInventorySucceededEvent(new Inventory(new JSON(json)));
 		}
 
-		void OnQueryInventoryFailed(string error)
-		{
-			if (queryInventoryFailedEvent != null) queryInventoryFailedEvent(error);
-		}
-
-		// json: {"sku":..., "orderId":..., "developerPayload":...}
+		// json: {"sku":...}
 		void OnPurchaseSucceeded(string json)
 		{
 			if (purchaseSucceededEvent != null) purchaseSucceededEvent(new Purchase(new JSON(json)));

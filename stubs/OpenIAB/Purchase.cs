@@ -7,14 +7,10 @@ namespace OnePF
 	public class Purchase
 	{
 		public string Sku;
-		public string OrderId;
-		public string DeveloperPayload;
 
 		public Purchase(JSON json)
 		{
 			Sku = json.ToString("sku");
-			OrderId = json.ToString("orderId");
-			DeveloperPayload = json.ToString("developerPayload");
 		}
 	}
 
@@ -32,16 +28,12 @@ namespace OnePF
 
 	public class Inventory
 	{
-		List<Purchase> purchases;
 		List<SkuDetails> skus;
 
 		public Inventory(JSON json)
 		{
-			purchases = json.ToArray<JSON>("purchases").Select(j => new Purchase(j)).ToList();
 			skus = json.ToArray<JSON>("skus").Select(j => new SkuDetails(j)).ToList();
 		}
-
-		public List<Purchase> GetAllPurchases() { return purchases; }
 
 		public List<SkuDetails> GetAllAvailableSkus() { return skus; }
 	}

@@ -9,11 +9,9 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, playOnAwake = true;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = clip != null; }
-		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip) { }
+		public bool loop;
+		public void Play() { }
+		public void Stop() { }
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 
@@ -46,26 +44,17 @@ namespace UnityEngine
 	{
 		public Shader shader;
 		public Texture mainTexture;
-		public Color color = Color.white;
 		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; name = source.name; }
 	}
 
-	public class Light : Behaviour
-	{
-		public Color color = Color.white;
-		public float intensity = 1f;
-	}
+	public class Light : Behaviour { }
 
 	public class Collider : Component
 	{
 		public bool enabled = true;
 	}
 
-	public class BoxCollider : Collider
-	{
-		public Vector3 center, size = Vector3.one;
-	}
+	public class BoxCollider : Collider { }
 
 	public class TextAsset : Object
 	{

@@ -5,19 +5,15 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float timeScale = 1f;
-		public static float deltaTime { get { return Simulation.dt * timeScale; } }
+		public static float deltaTime { get { return Simulation.dt; } }
 		public static float time { get { return (float)Simulation.time; } }
-		public static float realtimeSinceStartup { get { return (float)Simulation.realtime; } }
-		public static int frameCount { get { return Simulation.frameCount; } }
+		public static float realtimeSinceStartup { get { return (float)Simulation.time; } }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Console.Error.WriteLine(message); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
 		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
@@ -35,9 +31,6 @@ namespace UnityEngine
 	{
 		public static bool autorotateToPortrait = true, autorotateToPortraitUpsideDown = true, autorotateToLandscapeLeft = true, autorotateToLandscapeRight = true;
 		public static int sleepTimeout = SleepTimeout.SystemSetting;
-		public static int width { get { return 720; } }
-		public static int height { get { return 1280; } }
-		public static float dpi { get { return 320f; } }
 	}
 
 	public static class SleepTimeout
@@ -45,7 +38,7 @@ namespace UnityEngine
 		public const int NeverSleep = -1, SystemSetting = -2;
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, UpArrow = 273, DownArrow, RightArrow, LeftArrow, Menu = 319, Mouse0 = 323, Mouse1, Mouse2 }
+	public enum KeyCode { None = 0, Escape = 27 }
 
 	public static class Input
 	{
@@ -80,16 +73,13 @@ namespace UnityEngine
 	public class AndroidJavaObject : IDisposable
 	{
 		public AndroidJavaObject(string className, params object[] args) { }
-		public void Call(string methodName, params object[] args) { }
 		public T Call<T>(string methodName, params object[] args) { return Make<T>(); }
-		public void CallStatic(string methodName, params object[] args) { }
 		public T CallStatic<T>(string methodName, params object[] args) { return Make<T>(); }
 		public T Get<T>(string fieldName) { return Make<T>(); }
 		public T GetStatic<T>(string fieldName) { return Make<T>(); }
 		public void Dispose() { }
 		static T Make<T>()
 		{
-			if (typeof(T) == typeof(AndroidJavaClass)) return (T)(object)new AndroidJavaClass(null);
 			return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(null) : default(T);
 		}
 	}
@@ -102,12 +92,4 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-	public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-	public sealed class RequireComponent : Attribute
-	{
-		public Type m_Type0, m_Type1;
-		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-	}
 }

@@ -11,7 +11,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -29,7 +28,6 @@ namespace UnityEngine
 		public bool activeSelf { get { return activeFlag; } }
 		public bool activeInHierarchy { get { var p = transform.parent; return activeFlag && (p == null || p.go.activeInHierarchy); } }
 		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value)
 		{
@@ -47,9 +45,6 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
 		{
-			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var t in new[] { r.m_Type0, r.m_Type1 })
-					if (t != null && GetComponent(t) == null) AddComponent(t);
 			var c = (Component)Activator.CreateInstance(type, true);
 			Attach(c);
 			Simulation.SyncComponent(c);
@@ -82,18 +77,13 @@ namespace UnityEngine
 			bool found = false;
 			if (activeInHierarchy)
 				foreach (var c in comps.ToArray())
-					if (c is MonoBehaviour && c && Simulation.HasMethod(c.GetType(), methodName, value))
+					if (c is MonoBehaviour && c && Simulation.HasMethod(c.GetType(), methodName))
 					{
 						found = true;
 						Simulation.Invoke((MonoBehaviour)c, methodName, value, false);
 					}
 			if (!found && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (var g in Simulation.Tree(this, false)) g.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
 		}
 
 		public static GameObject Find(string name)
@@ -108,7 +98,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { var a = FindGameObjectsWithTag(tag); return a.Length > 0 ? a[0] : null; }
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			var l = new List<GameObject>();

@@ -20,22 +20,12 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Object && this == (Object)o; }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		internal Object Copy() { return (Object)MemberwiseClone(); }
-		public int GetInstanceID() { return base.GetHashCode(); }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (obj) Simulation.destroys.Add(new Simulation.Pending { obj = obj, due = Simulation.time + t }); }
 		public static void DestroyImmediate(Object obj) { Simulation.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target) { }
-
-		public static Object Instantiate(Object original) { return Simulation.Clone(original, null, false, Vector3.zero, Quaternion.identity); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Simulation.Clone(original, null, true, position, rotation); }
-		public static Object Instantiate(Object original, Transform parent) { return Simulation.Clone(original, parent, false, Vector3.zero, Quaternion.identity); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-
-		public static T FindObjectOfType<T>() where T : Object { var a = FindObjectsOfType(typeof(T)); return a.Length > 0 ? (T)a[0] : null; }
-		public static Object FindObjectOfType(Type type) { var a = FindObjectsOfType(type); return a.Length > 0 ? a[0] : null; }
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			var list = new System.Collections.Generic.List<Object>();
@@ -44,6 +34,9 @@ namespace UnityEngine
 					if (type.IsInstanceOfType(c) && (!(c is Behaviour) || ((Behaviour)c).enabled)) list.Add(c);
 			return list.ToArray();
 		}
+
+		public static Object Instantiate(Object original) { return Simulation.Clone(original, null, false, Vector3.zero, Quaternion.identity); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Simulation.Clone(original, null, true, position, rotation); }
 	}
 
 	public class Component : Object
@@ -55,20 +48,13 @@ namespace UnityEngine
 		public Transform transform { get { return go.transform; } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public override string name { get { return go.name; } set { go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public bool CompareTag(string t) { return go.tag == t; }
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-		public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage(methodName, value, options); }
-		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.BroadcastMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -88,15 +74,12 @@ namespace UnityEngine
 	{
 		public static void print(object message) { Debug.Log(message); }
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Simulation.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Simulation.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string methodName, object value = null)
 		{
 			var r = Simulation.Invoke(this, methodName, value, true) as IEnumerator;
-			return r == null ? null : Simulation.StartCoroutine(this, r, methodName);
+			return r == null ? null : Simulation.StartCoroutine(this, r);
 		}
-		public void StopCoroutine(string methodName) { Simulation.StopCoroutines(this, c => c.method == methodName); }
-		public void StopCoroutine(IEnumerator routine) { Simulation.StopCoroutines(this, c => c.stack.Count > 0 && c.stack.ToArray()[c.stack.Count - 1] == routine); }
-		public void StopCoroutine(Coroutine routine) { Simulation.StopCoroutines(this, c => c == routine); }
 		public void StopAllCoroutines() { Simulation.StopCoroutines(this, c => true); }
 	}
 
@@ -106,7 +89,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
-		internal string method;
 		internal bool done, atEnd;
 		internal object wait;
 		internal int frame;

@@ -47,7 +47,6 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue = "") { string v; return S.strings.TryGetValue(key, out v) ? v : defaultValue; }
 		public static bool HasKey(string key) { return S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key); }
 		public static void DeleteKey(string key) { S.ints.Remove(key); S.floats.Remove(key); S.strings.Remove(key); }
-		public static void DeleteAll() { S.ints.Clear(); S.floats.Clear(); S.strings.Clear(); Save(); }
 
 		public static void Save()
 		{

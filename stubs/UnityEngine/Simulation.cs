@@ -10,11 +10,11 @@ namespace UnityEngine
 	{
 		public static string ResourcesPath, PlayerPrefsPath;
 		public static string PersistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "persistent");
-		public static Dictionary<string, string> HostMap = new Dictionary<string, string>();
+		public static Dictionary<string, string> HostMap = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 		public static bool BuildingPrefab, QuitRequested;
 
 		internal const float dt = 1f / 30f;
-		internal static double time, realtime;
+		internal static double time;
 		internal static int frameCount;
 		internal static bool inFrame;
 		internal static List<GameObject> roots = new List<GameObject>();
@@ -31,9 +31,9 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (var g in SceneObjects(true)) { g.dead = true; foreach (var c in g.comps) c.dead = true; }
+			foreach (var g in roots.ToArray()) DestroyNow(g);
 			roots.Clear(); prefabs.Clear(); coroutines.Clear(); destroys.Clear(); keysPressed.Clear(); keysDown.Clear(); requests.Clear();
-			time = realtime = 0; frameCount = 0; Time.timeScale = 1f;
+			time = 0; frameCount = 0;
 			BuildingPrefab = QuitRequested = inFrame = false;
 			PlayerPrefs.Unload();
 		}
@@ -49,15 +49,13 @@ namespace UnityEngine
 			foreach (var b in Live()) if (Ok(b) && b.started) Call(b, "Update");
 			foreach (var c in coroutines.ToArray())
 				if (!c.atEnd && !c.done && frameCount >= c.frame && time + 1e-6 >= c.until && Ready(c.wait)) Advance(c);
-			foreach (var b in Live()) if (Ok(b) && b.started) Call(b, "LateUpdate");
 			foreach (var c in coroutines.ToArray()) if (c.atEnd && !c.done) Advance(c);
 			foreach (var p in destroys.ToArray())
 				if (p.due <= time + 1e-6) { destroys.Remove(p); DestroyNow(p.obj); }
 			keysDown.Clear();
 			inFrame = false;
 			frameCount++;
-			time += dt * Time.timeScale;
-			realtime += dt;
+			time += dt;
 		}
 
 		static bool Ready(object w)
@@ -154,7 +152,7 @@ namespace UnityEngine
 					if (x.Name == name && !x.IsGenericMethodDefinition && x.GetParameters().Length == args) { m = x; break; }
 			return methods[key] = m;
 		}
-		internal static bool HasMethod(Type type, string name, object arg) { return Method(type, name, 0) != null || Method(type, name, 1) != null; }
+		internal static bool HasMethod(Type type, string name) { return Method(type, name, 0) != null || Method(type, name, 1) != null; }
 
 		static void Call(MonoBehaviour b, string name) { if (Method(b.GetType(), name, 0) != null) Invoke(b, name, null, false); }
 
@@ -174,7 +172,7 @@ namespace UnityEngine
 			try
 			{
 				var r = m.Invoke(b, args);
-				if (!wantEnumerator && r is IEnumerator) { StartCoroutine(b, (IEnumerator)r, name); return null; }
+				if (!wantEnumerator && r is IEnumerator) { StartCoroutine(b, (IEnumerator)r); return null; }
 				return r;
 			}
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
@@ -183,14 +181,14 @@ namespace UnityEngine
 		}
 
 		// coroutines
-		internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator routine, string method)
+		internal static Coroutine StartCoroutine(MonoBehaviour b, IEnumerator routine)
 		{
 			if (!IsLive(b.go))
 			{
 				Debug.LogError("Coroutine couldn't be started because the game object '" + b.name + "' is inactive!");
 				return null;
 			}
-			var c = new Coroutine { owner = b, method = method };
+			var c = new Coroutine { owner = b };
 			c.stack.Push(routine);
 			coroutines.Add(c);
 			Advance(c);

@@ -1,10 +1,9 @@
 // Stand-in for UnityEngine's Transform: hierarchy and local/world position, rotation and scale.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parentT;
 		internal List<Transform> children = new List<Transform>();
@@ -12,14 +11,11 @@ namespace UnityEngine
 		public Quaternion localRotation = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 
-		public Transform parent { get { return parentT; } set { SetParent(value, true); } }
-		public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
+		public Transform parent { get { return parentT; } set { SetParent(value); } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-		public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
 
-		public void SetParent(Transform p, bool worldPositionStays = true)
+		void SetParent(Transform p)
 		{
 			if (p == parentT) return;
 			Vector3 pos = position, scale = lossyScale;
@@ -30,13 +26,10 @@ namespace UnityEngine
 			bool scene = p != null ? p.go.inScene : go.inScene;
 			if (p == null && scene) Simulation.roots.Add(go);
 			if (scene != go.inScene) foreach (var g in Simulation.Tree(go)) g.inScene = scene;
-			if (worldPositionStays)
-			{
-				position = pos;
-				rotation = rot;
-				var ps = p == null ? Vector3.one : p.lossyScale;
-				localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
-			}
+			position = pos;
+			rotation = rot;
+			var ps = p == null ? Vector3.one : p.lossyScale;
+			localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
 			Simulation.Sync(go);
 		}
 
@@ -64,7 +57,6 @@ namespace UnityEngine
 			get { return parentT == null ? localRotation : parentT.rotation * localRotation; }
 			set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
 

@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 		readonly Task task;
@@ -16,13 +16,11 @@ namespace UnityEngine
 		string err;
 		Texture2D tex;
 
-		public string url { get; private set; }
 
 		public WWW(string url) : this(url, (byte[])null) { }
 		public WWW(string url, WWWForm form) : this(url, form.data) { }
 		public WWW(string url, byte[] postData)
 		{
-			this.url = url;
 			Uri uri;
 			string address;
 			if (!Uri.TryCreate(url, UriKind.Absolute, out uri) || !Simulation.HostMap.TryGetValue(uri.Host, out address))
@@ -56,7 +54,6 @@ namespace UnityEngine
 		internal void Wait() { task.Wait(TimeSpan.FromSeconds(30)); }
 
 		public bool isDone { get { return task.IsCompleted; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		public string error { get { return isDone ? err : null; } }
 		public byte[] bytes { get { return isDone ? data : new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
@@ -68,8 +65,6 @@ namespace UnityEngine
 				return tex;
 			}
 		}
-		public void Dispose() { }
-		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
 	}
 
 	public class WWWForm
@@ -82,6 +77,5 @@ namespace UnityEngine
 		}
 		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 		public byte[] data { get { return Encoding.UTF8.GetBytes(sb.ToString()); } }
-		public Dictionary<string, string> headers { get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; } }
 	}
 }

@@ -1,0 +1,29 @@
+// The start: `dotnet run --project host [prefs file]` runs the game with typed commands, one a line.
+using System;
+using System.IO;
+
+static class Program
+{
+	static void Main(string[] args)
+	{
+		string root = AppContext.BaseDirectory;
+		while (!Directory.Exists(Path.Combine(root, "src", "Resources")))
+		{
+			root = Path.GetDirectoryName(root.TrimEnd('/'));
+		}
+		string prefs = args.Length > 0 ? args[0] : Path.Combine(root, "host", "player.prefs");
+		GameHost.Start(Path.Combine(root, "src", "Resources"), prefs);
+		Console.WriteLine("commands: send OBJECT MESSAGE [ARG] | back | mouse X Y | wait SECONDS | quit");
+		Console.Write(GameHost.Screen());
+		string line;
+		while ((line = Console.ReadLine()) != null)
+		{
+			bool go = GameHost.Execute(line);
+			Console.Write("> " + line + "\n" + GameHost.Screen());
+			if (!go)
+			{
+				break;
+			}
+		}
+	}
+}
