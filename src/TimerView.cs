@@ -25,10 +25,14 @@ public class TimerView : MonoBehaviour
 
 	void Update()
 	{
-		if (!playing || labelTimer == null)
+		if (labelTimer == null)
 			return;
 
 		TimeSpan left = World.player.get_next_bonus_time() - DateTime.Now;
+		// A bonus paid elsewhere (the slots screen pays a due one at its start) restarts the count.
+		playing |= left > TimeSpan.Zero;
+		if (!playing)
+			return;
 		if (left < TimeSpan.Zero)
 			left = TimeSpan.Zero;
 		labelTimer.text = string.Format("{0:00}:{1:00}:{2:00}", (int)left.TotalHours, left.Minutes, left.Seconds);

@@ -82,7 +82,7 @@ public class TweenValue : UITweener
         return comp;
     }
 
-    static public TweenValue BeginUILabel(GameObject go, Transform target, float duration, float fromValue, float targetValue, string format = "")
+    static public TweenValue BeginUILabel(GameObject go, Transform target, float duration, float fromValue, float targetValue, string format = "{0:0}")
     {
         TweenValue comp = UITweener.Begin<TweenValue>(go, duration);
         comp.target = target;
