@@ -77,7 +77,7 @@ public class AirPlaneController : MonoBehaviour {
 		current_target = line.Evaluate(new_step_in_segment, current_segment) + line.transform.localPosition;
 		current_target.z = trans.localPosition.z;
 
-        if(current_step_in_segment < (current_segment.segments_per_line - 1)){
+        if(current_step_in_segment <= (current_segment.segments_per_line - 1)){
             line_sprite.FillSubSegment(line, current_segment, current_step_in_segment);
         }
         line_sprite.MarkAsChanged();
