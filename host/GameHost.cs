@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using AssemblyCSharp;
 using SimpleGame;
@@ -182,10 +183,10 @@ public static class GameHost
 		box.functionName = function;
 	}
 
-	// One typed command: send OBJECT MESSAGE [ARG], back, mouse X Y, wait SECONDS, quit. False on quit.
+	// One typed command: send OBJECT MESSAGE [ARG] (a name with spaces in double quotes), back, mouse X Y, wait SECONDS, quit. False on quit.
 	public static bool Execute(string line)
 	{
-		string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		string[] w = Regex.Matches(line, "\"[^\"]*\"|\\S+").Select(m => m.Value.Trim('"')).ToArray();
 		if (w.Length == 0)
 		{
 			Simulation.Step();

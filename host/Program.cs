@@ -12,6 +12,12 @@ static class Program
 			root = Path.GetDirectoryName(root.TrimEnd('/'));
 		}
 		string prefs = args.Length > 0 ? args[0] : Path.Combine(root, "host", "player.prefs");
+		// SLOTS_HOSTS="otherapps.example=127.0.0.1:8080,...": the servers' host names mapped onto this machine.
+		foreach (string pair in (Environment.GetEnvironmentVariable("SLOTS_HOSTS") ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+		{
+			string[] kv = pair.Split('=');
+			UnityEngine.Simulation.HostMap[kv[0].Trim()] = kv[1].Trim();
+		}
 		GameHost.Start(Path.Combine(root, "src", "Resources"), prefs);
 		Console.WriteLine("commands: send OBJECT MESSAGE [ARG] | back | mouse X Y | wait SECONDS | quit");
 		Console.Write(GameHost.Screen());

@@ -152,7 +152,7 @@ public class AdsManager : MonoBehaviour
 		{
 			if (isAdAvailable)
 			{
-				if (PlayerPrefs.GetInt("timesview", 0) < limitPerDay && WindowManager.current_window.window_name == EGameWindow.wnd_add_found)
+				if (PlayerPrefs.GetInt("timesview", 0) < limitPerDay && WindowManager.current_window != null && WindowManager.current_window.window_name == EGameWindow.wnd_add_found)
 				{
 					// The ad-found window's windowBase is cast to Window_BuyCoins, so that window
 					// must use this type.
@@ -218,7 +218,7 @@ public class AdsManager : MonoBehaviour
 	/// </summary>
 	private static void RewardPlayer()
 	{
-		if (WindowManager.current_window.window_name == EGameWindow.wnd_add_found)
+		if (WindowManager.current_window != null && WindowManager.current_window.window_name == EGameWindow.wnd_add_found)
 		{
 			WindowManager.current_window.hide();
 		}
@@ -227,6 +227,7 @@ public class AdsManager : MonoBehaviour
 			WindowManager.modal_window.hide();
 		}
 		World.player.update_monets(PlayerPrefs.GetInt("rewarded_prize", 2000));
+		PlayerPrefs.SetInt("timesview", PlayerPrefs.GetInt("timesview", 0) + 1);
 	}
 
 	/// <summary>
@@ -266,7 +267,7 @@ public class AdsManager : MonoBehaviour
 	/// </summary>
 	private void onCacheRewardedVideo(CBLocation loc)
 	{
-		if (PlayerPrefs.GetInt("timesview", 0) < limitPerDay && WindowManager.current_window.window_name == EGameWindow.wnd_add_found)
+		if (PlayerPrefs.GetInt("timesview", 0) < limitPerDay && WindowManager.current_window != null && WindowManager.current_window.window_name == EGameWindow.wnd_add_found)
 		{
 			Window_BuyCoins window_BuyCoins = (Window_BuyCoins)WindowManager.current_window.windowBase;
 			window_BuyCoins.watchVideoLocker.stayLocked = false;
