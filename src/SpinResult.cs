@@ -112,7 +112,7 @@ public class SpinResult
                     float scoreOfLine;
                     if (anibar && won_deep == 2)
                     {
-                        scoreOfLine = bet * UISlotController.instance.GetAniBarRation() * leadMarkCounter;
+                        scoreOfLine = bet * slotModel.anibar * leadMarkCounter;
                     }
                     else
                     {
