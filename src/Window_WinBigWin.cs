@@ -67,6 +67,7 @@ public class Window_WinBigWin : WindowBase
 
         TweenValue tv = TweenValue.BeginUILabel(moneyLabel, moneyLabel.transform, duration, 0, winAmount, "{0:0}");
         tv.callWhenFinished = "OnEndTweenMoney";
+        tv.eventReceiver = gameObject;
 
         yield return new WaitForSeconds(2.4f);
         SoundManager.PlayFX(sound_name_open);

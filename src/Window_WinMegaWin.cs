@@ -66,6 +66,7 @@ public class Window_WinMegaWin : WindowBase
 
         TweenValue tv = TweenValue.BeginUILabel(moneyLabel, moneyLabel.transform, duration, 0, winAmount, "{0:0}");
         tv.callWhenFinished = "OnEndTweenMoney";
+        tv.eventReceiver = gameObject;
 
         yield return new WaitForSeconds(5.8f);
 
