@@ -131,8 +131,8 @@ public static class GameHost
 		auto.labelAuto.alpha = 0;
 		auto.labelAuto.text = "AUTO";
 		auto.labelSpin.text = "SPIN";
-		Child<BetCountManager>(slots, "Bet").gameObject.AddComponent<UISpinButtonLocker>();
-		Child<LinesCountManager>(slots, "Lines").gameObject.AddComponent<UISpinButtonLocker>();
+		Locked(Child<BetCountManager>(slots, "Bet").gameObject);
+		Locked(Child<LinesCountManager>(slots, "Lines").gameObject);
 		Child<WinManager>(slots, "Win");
 		BonusByTimerButton bonus = Child<BonusByTimerButton>(slots, "BonusButton");
 		bonus.timerView = Child<TimerView>(bonus.gameObject, "timerView");
@@ -147,8 +147,12 @@ public static class GameHost
 		Child<FPSCounter>(slots, "FPS");
 
 		Prefab("wnd_level_up", typeof(Window_LevelUp));
-		Prefab("wnd_mega_win", typeof(Window_WinMegaWin));
-		Prefab("wnd_big_win", typeof(Window_WinBigWin));
+		Window_WinMegaWin mega = Prefab("wnd_mega_win", typeof(Window_WinMegaWin)).GetComponent<Window_WinMegaWin>();
+		mega.moneyLabel.AddComponent<UILabel>();
+		mega.textures = new[] { new Texture2D(64, 64) };
+		Window_WinBigWin big = Prefab("wnd_big_win", typeof(Window_WinBigWin)).GetComponent<Window_WinBigWin>();
+		big.moneyLabel.AddComponent<UILabel>();
+		big.textures = new[] { new Texture2D(64, 64) };
 		Prefab("wnd_bonus_by_timer", typeof(Window_BonusByTimer));
 		Prefab("wnd_bonus_game", typeof(Window_BonusGame));
 		GameObject wheel = Prefab("wnd_wheel_fortune", typeof(Window_WheelOfFortune), typeof(GUIWheelOfFortuneHandler));
@@ -174,6 +178,13 @@ public static class GameHost
 		Receiver(ws.checkboxHandle, settings, "OnCheckHundle");
 		Prefab("wnd_help", typeof(Window_Help));
 		Prefab("wnd_banner", typeof(Window_Banner));
+	}
+
+	// A button with its own collider, which its locker turns off while the reels turn.
+	static void Locked(GameObject button)
+	{
+		button.AddComponent<BoxCollider>();
+		button.AddComponent<UISpinButtonLocker>();
 	}
 
 	static void Receiver(UICheckbox box, GameObject target, string function)
@@ -203,6 +214,12 @@ public static class GameHost
 				if (go == null)
 				{
 					Console.WriteLine("no active object " + w[1]);
+					break;
+				}
+				BoxCollider box = go.GetComponent<BoxCollider>();
+				if (box != null && !box.enabled)
+				{
+					Console.WriteLine(w[1] + " is locked: its collider is off");
 					break;
 				}
 				if (w.Length > 3)
