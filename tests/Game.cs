@@ -1,5 +1,6 @@
 // Starts the game as the host does, on in-memory PlayerPrefs, with the game's static state fresh.
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 static class Game
@@ -11,7 +12,20 @@ static class Game
 		WindowManager.clear_window_list();
 		WindowManager.modal_window = null;
 		UISpinButton.m_autoMode = false;
+		ClearStaticEvents();
 		GameHost.Start(Resources, prefs);
+	}
+
+	// Static events outlive the objects that subscribed to them (World never leaves ResourcesManager's): drop them as a new process would.
+	static void ClearStaticEvents()
+	{
+		foreach (Assembly a in new[] { typeof(World).Assembly, typeof(Vungle).Assembly })
+			foreach (System.Type t in a.GetTypes())
+				foreach (EventInfo e in t.GetEvents(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				{
+					FieldInfo f = t.GetField(e.Name, BindingFlags.Static | BindingFlags.NonPublic);
+					if (f != null && !t.ContainsGenericParameters) f.SetValue(null, null);
+				}
 	}
 
 	public static void Run(string commands)
