@@ -126,6 +126,7 @@ public static class GameHost
 		controller.feedbackLabel.gameObject.SetActive(false);
 		UISpinButton spin = Child<UISpinButton>(slots, "SpinButton");
 		spin.labelSpin.text = "SPIN";
+		spin._collider = spin.gameObject.AddComponent<BoxCollider>();
 		SpinButtonManager auto = Child<SpinButtonManager>(slots, "AutoSpinButton");
 		auto.pressedTime = 1;
 		auto.labelAuto.alpha = 0;
