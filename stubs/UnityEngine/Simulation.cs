@@ -119,16 +119,17 @@ namespace UnityEngine
 			{
 				var tree = Tree(go);
 				tree.Reverse();
-				foreach (var g in tree) foreach (var c in g.comps.ToArray()) Kill(c);
+				// As in Unity, the whole tree stays reachable while its OnDisable and OnDestroy run.
+				foreach (var g in tree) foreach (var c in g.comps.ToArray()) Kill(c, false);
 				var t = go.transform;
 				if (t.parentT != null) t.parentT.children.Remove(t); else roots.Remove(go);
-				foreach (var g in tree) g.dead = true;
+				foreach (var g in tree) { g.dead = true; foreach (var c in g.comps) c.dead = true; }
 			}
 			else if (obj is Transform) Debug.LogError("Destroying the transform component is not permitted.");
 			else if (obj is Component) { Kill((Component)obj); ((Component)obj).go.comps.Remove((Component)obj); }
 			else obj.dead = true;
 		}
-		static void Kill(Component c)
+		static void Kill(Component c, bool dead = true)
 		{
 			var b = c as MonoBehaviour;
 			if (b != null)
@@ -137,7 +138,7 @@ namespace UnityEngine
 				StopCoroutines(b, x => true);
 				if (c.awoken) Call(b, "OnDestroy");
 			}
-			c.dead = true;
+			c.dead = dead;
 		}
 
 		// messages
