@@ -13,6 +13,7 @@ using SimpleGame;
 
 public static class GameHost
 {
+	public const string Commands = "commands: send OBJECT MESSAGE [ARG] | back | mouse X Y | wait SECONDS | quit";
 	static readonly Assembly engine = typeof(GameObject).Assembly;
 
 	// Points the settings at the data, registers the prefabs, loads the first scene and runs its first frame.
@@ -52,9 +53,7 @@ public static class GameHost
 
 	static T Child<T>(GameObject parent, string name) where T : Component
 	{
-		T c = Node(name, parent.transform).AddComponent<T>();
-		Wire(c);
-		return c;
+		return (T)Child(parent, name, typeof(T));
 	}
 
 	static GameObject Prefab(string name, params Type[] types)
@@ -83,11 +82,11 @@ public static class GameHost
 			else if (t == typeof(UIAtlas)) f.SetValue(c, Atlas(f.Name, Frames(f.Name)));
 			else if (t == typeof(Material)) f.SetValue(c, new Material(Shader.Find("Unlit/Transparent Colored")) { mainTexture = new Texture2D(64, 64) });
 			else if (t == typeof(AudioClip)) f.SetValue(c, new AudioClip());
-			else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract) f.SetValue(c, Child<Component>(c.gameObject, f.Name, t));
+			else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract) f.SetValue(c, Child(c.gameObject, f.Name, t));
 		}
 	}
 
-	static Component Child<T>(GameObject parent, string name, Type t)
+	static Component Child(GameObject parent, string name, Type t)
 	{
 		Component c = Node(name, parent.transform).AddComponent(t);
 		Wire(c);
@@ -157,7 +156,7 @@ public static class GameHost
 		big.textures = new[] { new Texture2D(64, 64) };
 		Prefab("wnd_bonus_by_timer", typeof(Window_BonusByTimer));
 		Prefab("wnd_bonus_game", typeof(Window_BonusGame));
-		GameObject wheel = Prefab("wnd_wheel_fortune", typeof(Window_WheelOfFortune), typeof(GUIWheelOfFortuneHandler));
+		Prefab("wnd_wheel_fortune", typeof(Window_WheelOfFortune), typeof(GUIWheelOfFortuneHandler));
 		Prefab("wnd_win_wheel_fortune", typeof(Window_WheelOfFortuneResult));
 		GameObject buy = Prefab("wnd_add_found", typeof(Window_BuyCoins));
 		buy.GetComponent<Window_BuyCoins>().watchVideoLocker = Child<UISpinButtonLocker>(buy, "ButtonWatch");
@@ -244,7 +243,7 @@ public static class GameHost
 			case "quit":
 				return false;
 			default:
-				Console.WriteLine("commands: send OBJECT MESSAGE [ARG] | back | mouse X Y | wait SECONDS | quit");
+				Console.WriteLine(Commands);
 				break;
 		}
 		return !Simulation.QuitRequested;

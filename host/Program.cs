@@ -19,7 +19,7 @@ static class Program
 			UnityEngine.Simulation.HostMap[kv[0].Trim()] = kv[1].Trim();
 		}
 		GameHost.Start(Path.Combine(root, "src", "Resources"), prefs);
-		Console.WriteLine("commands: send OBJECT MESSAGE [ARG] | back | mouse X Y | wait SECONDS | quit");
+		Console.WriteLine(GameHost.Commands);
 		Console.Write(GameHost.Screen());
 		string line;
 		while ((line = Console.ReadLine()) != null)

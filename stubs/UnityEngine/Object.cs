@@ -80,7 +80,7 @@ namespace UnityEngine
 			var r = Simulation.Invoke(this, methodName, value, true) as IEnumerator;
 			return r == null ? null : Simulation.StartCoroutine(this, r);
 		}
-		public void StopAllCoroutines() { Simulation.StopCoroutines(this, c => true); }
+		public void StopAllCoroutines() { Simulation.StopCoroutines(this); }
 	}
 
 	public class YieldInstruction { }

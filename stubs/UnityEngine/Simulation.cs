@@ -107,7 +107,7 @@ namespace UnityEngine
 			else
 			{
 				if (c.enabledCalled) { c.enabledCalled = false; Call(b, "OnDisable"); }
-				StopCoroutines(b, x => true);
+				StopCoroutines(b);
 			}
 		}
 
@@ -135,7 +135,7 @@ namespace UnityEngine
 			if (b != null)
 			{
 				if (c.enabledCalled) { c.enabledCalled = false; Call(b, "OnDisable"); }
-				StopCoroutines(b, x => true);
+				StopCoroutines(b);
 				if (c.awoken) Call(b, "OnDestroy");
 			}
 			c.dead = dead;
@@ -195,9 +195,9 @@ namespace UnityEngine
 			Advance(c);
 			return c;
 		}
-		internal static void StopCoroutines(MonoBehaviour b, Predicate<Coroutine> match)
+		internal static void StopCoroutines(MonoBehaviour b)
 		{
-			foreach (var c in coroutines.ToArray()) if (c.owner == (object)b && match(c)) Finish(c);
+			foreach (var c in coroutines.ToArray()) if (c.owner == (object)b) Finish(c);
 		}
 		static void Finish(Coroutine c) { c.done = true; coroutines.Remove(c); }
 
