@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
@@ -18,7 +17,6 @@ public class AdsJobsTests : IDisposable
 		+ "\"static_ads\":{\"admob_rate\":100},\"video_ads\":{},\"rewarded_video_ads\":{\"applovin_rate\":100}},"
 		+ "\"banner\":{\"image\":\"http://otherapps.example/b.png\",\"url\":\"http://ads.example/banner\"},"
 		+ "\"interstitial\":{\"image\":\"http://otherapps.example/i.png\",\"url\":\"http://ads.example/inter\"}}";
-	static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
 
 	readonly StringWriter log = new StringWriter(), output = new StringWriter();
 	readonly TextWriter oldError = Console.Error, oldOut = Console.Out;
@@ -45,21 +43,14 @@ public class AdsJobsTests : IDisposable
 	// The ads server on 127.0.0.1 at a free port, reached through the host-name setting.
 	void Serve()
 	{
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		server = new HttpListener();
-		server.Prefixes.Add("http://127.0.0.1:" + port + "/");
-		server.Start();
-		Simulation.HostMap["otherapps.example"] = "127.0.0.1:" + port;
+		server = Game.Serve("otherapps.example");
 		Task.Run(async () =>
 		{
 			while (server.IsListening)
 			{
 				HttpListenerContext c = await server.GetContextAsync();
 				lock (asked) asked.Add(c.Request.Url.PathAndQuery);
-				byte[] body = c.Request.Url.AbsolutePath == "/ads2.json" ? Encoding.UTF8.GetBytes(Settings) : Png;
+				byte[] body = c.Request.Url.AbsolutePath == "/ads2.json" ? Encoding.UTF8.GetBytes(Settings) : Game.Png;
 				c.Response.OutputStream.Write(body, 0, body.Length);
 				c.Response.Close();
 			}

@@ -1,5 +1,7 @@
 // Starts the game as the host does, on in-memory PlayerPrefs, with the game's static state fresh.
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using UnityEngine;
 
@@ -34,6 +36,22 @@ static class Game
 		{
 			GameHost.Execute(line);
 		}
+	}
+
+	public static readonly byte[] Png = System.Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
+
+	// A server on 127.0.0.1 at a free port, which the game reaches as host through the host-name setting.
+	public static HttpListener Serve(string host)
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		string address = "127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		HttpListener server = new HttpListener();
+		server.Prefixes.Add("http://" + address + "/");
+		server.Start();
+		Simulation.HostMap[host] = address;
+		return server;
 	}
 
 	public static float Coins { get { return World.player.get_monets(); } }

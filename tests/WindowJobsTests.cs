@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
@@ -207,14 +206,7 @@ public class WindowJobsTests : IDisposable
 		cleanup.Add(icons);
 		string old = Simulation.PersistentDataPath;
 		Simulation.PersistentDataPath = icons;
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		string address = "127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		HttpListener server = new HttpListener();
-		server.Prefixes.Add("http://" + address + "/");
-		server.Start();
-		Simulation.HostMap["promo-stats.example"] = address;
+		HttpListener server = Game.Serve("promo-stats.example");
 		Task<string> posted = server.GetContextAsync().ContinueWith(t =>
 		{
 			string body = new StreamReader(t.Result.Request.InputStream).ReadToEnd();
@@ -226,10 +218,9 @@ public class WindowJobsTests : IDisposable
 			Started();
 			Game.Run("send slots on_help;wait 1;back;wait 1;send slots on_promo;wait 1");
 			Assert.Equal("windows: ", Windows());
-			byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
 			for (int i = 0; i < 14; i++)
 			{
-				File.WriteAllBytes(Path.Combine(PromoController.FullPath, "com.example.app" + i + ".png"), png);
+				File.WriteAllBytes(Path.Combine(PromoController.FullPath, "com.example.app" + i + ".png"), Game.Png);
 			}
 			Game.Run("send slots on_promo;wait 1");
 			Assert.Equal("windows: wnd_promo", Windows());
