@@ -212,7 +212,7 @@ public static class GameHost
 					break;
 				}
 				GameObject go = GameObject.Find(w[1]) ?? GameObject.Find(w[1] + "(Clone)");
-				if (go == null)
+				if (go == null || go.GetComponentInParent<UIRoot>() == null)
 				{
 					Console.WriteLine("no active object " + w[1]);
 					break;

@@ -110,6 +110,7 @@ public class AdsManager : MonoBehaviour
 		// finishes; flags are stored as 1 or 0. These fields are null until this runs, so the Show
 		// methods need Awake to have happened first.
 		interstitialOnOpen = (PlayerPrefs.GetInt("interstitial_on_open", 0) == 1);
+		lobbyInterstitial = PlayerPrefs.GetInt("lobby_interstitial", 0);
 		limitPerDay = PlayerPrefs.GetInt("daily_rewarded_limit", 10);
 		rewardedVideoAds = new JSON(PlayerPrefs.GetString("rewarded_video_ads", "{}"));
 		videoAds = new JSON(PlayerPrefs.GetString("video_ads", "{}"));

@@ -159,13 +159,13 @@ public class WindowManager
 		}
 		else
 		{
+			current_window = null;
+
 			if (OnCloseWindowList != null)
 			{
 				OnCloseWindowList();
 				OnCloseWindowList = null;
 			}
-			
-			current_window = null;
 		}
 	}
 

@@ -72,7 +72,7 @@ public class Window_Promo : WindowBase
             grid.maxPerLine = 3;
             ButtonRight.SetActiveRecursively(true);
 
-            pageLength = files.ToArray().Length/iconsPerPage+1;
+            pageLength = (files.ToArray().Length+iconsPerPage-1)/iconsPerPage;
 
             for (int i = 0; i < pageLength; i++) {
                 for (int j = 0; j < 4; j++) {

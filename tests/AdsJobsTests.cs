@@ -142,7 +142,7 @@ public class AdsJobsTests : IDisposable
 	public void ShopBuysAskTheStoreUnpaidAndOnlyASucceededPurchaseGrants()
 	{
 		Start();
-		Game.Run("send slots on_shop;send wnd_shop buy_wild;send wnd_shop buy_scatter;send \"Button (buy)_2\" on_click;wait 1");
+		Game.Run("send slots on_shop;send wnd_shop buy_wild;send wnd_shop buy_scatter;send \"Button (buy)_2\" on_click;send OpenIABEventManager OnPurchaseSucceeded {\"sku\":\"pack_2\"};wait 1");
 		Assert.Contains("Not paid: wild", log.ToString());
 		Assert.Contains("Not paid: pack_2", log.ToString());
 		Assert.Equal(5, Game.Coins);
@@ -214,8 +214,10 @@ public class AdsJobsTests : IDisposable
 		Assert.Equal("{\"admob_rate\":100}", PlayerPrefs.GetString("static_ads"));
 		Assert.Equal("{\"applovin_rate\":100}", PlayerPrefs.GetString("rewarded_video_ads"));
 		// The stored weights pick AppLovin for a rewarded view and AdMob for the interstitial on the next opening.
+		AdsManager.lobbyInterstitial = 0;
 		Game.Start(prefs);
 		Game.Run("wait 1");
+		Assert.Equal(1, AdsManager.lobbyInterstitial);
 		Assert.Contains("Call Advertisers: Admob", log.ToString());
 		AdsManager.ShowRewardedVideo();
 		Assert.Contains("Call Advertisers:Applovin", log.ToString());

@@ -181,6 +181,7 @@ public class WindowJobsTests : IDisposable
 		Assert.Equal("windows: wnd_big_win", Windows());
 		Game.Run("wait 10");
 		Assert.Equal("windows: wnd_rate_us", Windows());
+		Assert.Equal(EGameWindow.wnd_rate_us, WindowManager.current_window.window_name);
 		Assert.Equal(1000, PlayerPrefs.GetInt(Player.RATE_US_TARGET));
 		Game.Run("send wnd_rate_us on_rate;wait 1");
 		Assert.Contains("OpenURL: market://details?id=" + GameConfData.Instance.m_BundleAndroid, output.ToString());
@@ -218,7 +219,7 @@ public class WindowJobsTests : IDisposable
 			Started();
 			Game.Run("send slots on_help;wait 1;back;wait 1;send slots on_promo;wait 1");
 			Assert.Equal("windows: ", Windows());
-			for (int i = 0; i < 14; i++)
+			for (int i = 0; i < 24; i++)
 			{
 				File.WriteAllBytes(Path.Combine(PromoController.FullPath, "com.example.app" + i + ".png"), Game.Png);
 			}
@@ -226,7 +227,7 @@ public class WindowJobsTests : IDisposable
 			Assert.Equal("windows: wnd_promo", Windows());
 			Assert.True(posted.Wait(5000));
 			Assert.Equal("POST /ads/shown.json showCount=1&platform=Android&package=" + GameConfData.Instance.m_BundleAndroid, posted.Result);
-			Assert.Equal(14, UnityEngine.Object.FindObjectsOfType(typeof(SimpleGame.PromoItem)).Length);
+			Assert.Equal(24, UnityEngine.Object.FindObjectsOfType(typeof(SimpleGame.PromoItem)).Length);
 			Assert.Null(GameObject.Find("ButtonLeft"));
 			Game.Run("send wnd_promo RightPage;wait 1");
 			Assert.Null(GameObject.Find("ButtonRight"));

@@ -86,6 +86,8 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
+		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+
 		public static GameObject Find(string name)
 		{
 			var parts = name.Trim('/').Split('/');

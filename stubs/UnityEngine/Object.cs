@@ -55,6 +55,7 @@ namespace UnityEngine
 		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage(methodName, value, options); }
+		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, null, options); }
 	}
 
 	public class Behaviour : Component
