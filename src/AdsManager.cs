@@ -67,7 +67,7 @@ public class AdsManager : MonoBehaviour
 	private static InterstitialAd adMobInterstitial;
 
 	/// <summary>
-	/// Within this class only loadJson assigns this; Awake does not restore it.
+	/// Awake restores the stored value and loadJson replaces it with the downloaded one.
 	/// </summary>
 	public static int lobbyInterstitial;
 
@@ -90,6 +90,8 @@ public class AdsManager : MonoBehaviour
 	/// Only a cache of the stored reset time; Update reloads it from PlayerPrefs every frame.
 	/// </summary>
 	private DateTime nextRewoardAvalibleTime;
+
+	private Action<bool> onAdPlayable;
 
 	/// <summary>
 	/// Weight tables for each ad kind. A serialized value of "{}" means no config, and the Show
@@ -149,7 +151,7 @@ public class AdsManager : MonoBehaviour
 		// Vungle's membership in both video pools follows only this event: an available ad adds it
 		// to both, and no ad removes it from both. When an ad is ready, the player is under the
 		// daily limit and the ad-found window is open, the watch button is unlocked.
-		Vungle.adPlayableEvent += delegate(bool isAdAvailable)
+		Vungle.adPlayableEvent += onAdPlayable = delegate(bool isAdAvailable)
 		{
 			if (isAdAvailable)
 			{
@@ -193,6 +195,7 @@ public class AdsManager : MonoBehaviour
 	private void OnDestroy()
 	{
 		Vungle.onAdFinishedEvent -= adFinished;
+		Vungle.adPlayableEvent -= onAdPlayable;
 		Chartboost.didDismissRewardedVideo -= onDismissRewardedVideo;
 		Chartboost.didCompleteRewardedVideo -= onCompleteRewardedVideo;
 		Chartboost.didCacheRewardedVideo -= onCacheRewardedVideo;
@@ -259,6 +262,7 @@ public class AdsManager : MonoBehaviour
 	public void HandleAdClosed(object sender, EventArgs args)
 	{
 		MonoBehaviour.print("HandleAdClosed event received");
+		adMobInterstitial.Destroy();
 		RequestInterstitial();
 	}
 
@@ -336,7 +340,7 @@ public class AdsManager : MonoBehaviour
 	/// <summary>
 	/// REWARDAPPROVED pays the player. LOADEDINTER adds AppLovin to the video and static pools, and
 	/// LOADEDREWARDED adds it to the rewarded pool. The HIDDEN events request a new ad of the same
-	/// kind, whose LOADED event refills the pool that the Show method emptied.
+	/// kind, whose LOADED event refills the pools that the Show method emptied.
 	/// </summary>
 	private void onAppLovinEventReceived(string ev)
 	{
@@ -514,10 +518,12 @@ public class AdsManager : MonoBehaviour
 			break;
 		case AdsRate.Advertisers.Chartboost:
 			remainingStaticAdvertisers.Remove(AdsRate.Advertisers.Chartboost);
+			remainingVideoAdvertisers.Remove(AdsRate.Advertisers.Chartboost);
 			Chartboost.showInterstitial(CBLocation.Default);
 			break;
 		case AdsRate.Advertisers.Applovin:
 			remainingStaticAdvertisers.Remove(AdsRate.Advertisers.Applovin);
+			remainingVideoAdvertisers.Remove(AdsRate.Advertisers.Applovin);
 			AppLovin.ShowInterstitial();
 			break;
 		}
@@ -550,6 +556,7 @@ public class AdsManager : MonoBehaviour
 			{
 			case AdsRate.Advertisers.Applovin:
 				remainingVideoAdvertisers.Remove(AdsRate.Advertisers.Applovin);
+				remainingStaticAdvertisers.Remove(AdsRate.Advertisers.Applovin);
 				AppLovin.ShowInterstitial();
 				break;
 			case AdsRate.Advertisers.Vungle:
@@ -572,6 +579,7 @@ public class AdsManager : MonoBehaviour
 			}
 			case AdsRate.Advertisers.Chartboost:
 				remainingVideoAdvertisers.Remove(AdsRate.Advertisers.Chartboost);
+				remainingStaticAdvertisers.Remove(AdsRate.Advertisers.Chartboost);
 				Chartboost.showInterstitial(CBLocation.Default);
 				break;
 			}

@@ -17,15 +17,14 @@ public class AndroidConfig
          if (contextClass == null)
             contextClass = new AndroidJavaClass("android.content.Context");
 
-        if (mNetworkInfo == null)
-            using (AndroidJavaObject unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer")
+        using (AndroidJavaObject unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer")
                 .GetStatic<AndroidJavaObject>("currentActivity"))
                  mNetworkInfo = unityPlayer
                     .Call<AndroidJavaObject>("getSystemService", contextClass.GetStatic<String>("CONNECTIVITY_SERVICE"))
                     .Call<AndroidJavaObject>("getActiveNetworkInfo");
                    
 
-        return mNetworkInfo.Call<String>("getTypeName");
+        return mNetworkInfo == null ? null : mNetworkInfo.Call<String>("getTypeName");
     }
 
     public bool isConnected()
@@ -33,8 +32,7 @@ public class AndroidConfig
         if (contextClass == null)
             contextClass = new AndroidJavaClass("android.content.Context");
 
-        if (mNetworkInfo == null)
-            using (AndroidJavaObject unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer")
+        using (AndroidJavaObject unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer")
                 .GetStatic<AndroidJavaObject>("currentActivity"))
                 mNetworkInfo = unityPlayer
                    .Call<AndroidJavaObject>("getSystemService", contextClass.GetStatic<String>("CONNECTIVITY_SERVICE"))

@@ -38,6 +38,7 @@ public class SlotModel
 
     enum ReplaceType { Original, Low, Medium, High }
     private ReplaceType currentReplace;
+    private EExtraMarkType currentMarkType;
 
     public void changeExtraHigh(EExtraMarkType markType)
     {
@@ -53,6 +54,7 @@ public class SlotModel
         {
             replace_info_high[markType].MakeReplace(barabans_info, false);
         }
+        currentMarkType = markType;
         currentReplace = ReplaceType.High;
     }
 
@@ -70,6 +72,7 @@ public class SlotModel
         {
             replace_info_medium[markType].MakeReplace(barabans_info, false);
         }
+        currentMarkType = markType;
         currentReplace = ReplaceType.Medium;
     }
 
@@ -87,6 +90,7 @@ public class SlotModel
         {
             replace_info_low[markType].MakeReplace(barabans_info, false);
         }
+        currentMarkType = markType;
         currentReplace = ReplaceType.Low;
     }
 
@@ -95,27 +99,21 @@ public class SlotModel
         switch (currentReplace)
         {
             case ReplaceType.Low:
-                var markType = replace_info_low.Keys.GetEnumerator();
-                markType.MoveNext();
-                if (replace_info_low.ContainsKey(markType.Current))
+                if (replace_info_low.ContainsKey(currentMarkType))
                 {
-                    replace_info_low[markType.Current].MakeReplace(barabans_info, true);
+                    replace_info_low[currentMarkType].MakeReplace(barabans_info, true);
                 }
                 break;
             case ReplaceType.Medium:
-                markType = replace_info_medium.Keys.GetEnumerator();
-                markType.MoveNext();
-                if (replace_info_medium.ContainsKey(markType.Current))
+                if (replace_info_medium.ContainsKey(currentMarkType))
                 {
-                    replace_info_medium[markType.Current].MakeReplace(barabans_info, true);
+                    replace_info_medium[currentMarkType].MakeReplace(barabans_info, true);
                 }
                 break;
             case ReplaceType.High:
-                markType = replace_info_high.Keys.GetEnumerator();
-                markType.MoveNext();
-                if (replace_info_high.ContainsKey(markType.Current))
+                if (replace_info_high.ContainsKey(currentMarkType))
                 {
-                    replace_info_high[markType.Current].MakeReplace(barabans_info, true);
+                    replace_info_high[currentMarkType].MakeReplace(barabans_info, true);
                 }
                 break;
         }

@@ -312,7 +312,7 @@ public class UISlotController : MonoBehaviour
         else if (m_player.get_first_time_enter().AddDays(7) > DateTime.Now)
         {
             var first_key = default(EExtraMarkType);
-            foreach (var altList in m_slot.replace_info_high)
+            foreach (var altList in m_slot.replace_info_low)
             {
                 first_key = altList.Key;
                 break;

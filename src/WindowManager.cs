@@ -215,8 +215,12 @@ public class WindowManager
 		{
 			windowsList.Remove(window.windowData);
 		}
+		else
+		{
+			return;
+		}
 		
-		// Runs for any non-modal window, current or not, so the queue always advances.
+		// Runs only for a window from the queue, so the queue advances past it.
 		current_window = null;
 		show_next_window();
 	}

@@ -26,6 +26,12 @@ public class SlotRulesTests
 		return Enumerable.Range(0, 5).Select(i => rows.Select(r => Mark(m, r.Split(' ')[i])).ToArray()).ToArray();
 	}
 
+	// A replacement of the bonus at position 2 of reel 1.
+	static ReplaceInfo BonusAtTwo(SlotModel m)
+	{
+		return new ReplaceInfo(new OnePF.JSON("{\"id\":" + Mark(m, "bonus").id + ",\"barabans\":[{\"baraban_id\":1,\"marks\":[2]}]}"), m.barabans_info, m.marks_info);
+	}
+
 	// Positions of reel 1's strip that hold the wild.
 	static int[] Wilds(SlotModel m)
 	{
@@ -113,6 +119,12 @@ public class SlotRulesTests
 		m.changeExtraOriginal();
 		Assert.Equal(new[] { 12 }, Wilds(m));
 		Assert.Equal(reel0, m.barabans_info[0].marks);
+		int[] reel1 = m.barabans_info[1].marks.ToArray();
+		m.replace_info_high.Add(EExtraMarkType.bonus, BonusAtTwo(m));
+		m.changeExtraHigh(EExtraMarkType.bonus);
+		Assert.Equal(Mark(m, "bonus").id, m.barabans_info[1].marks[2]);
+		m.changeExtraOriginal();
+		Assert.Equal(reel1, m.barabans_info[1].marks);
 	}
 
 	[Fact]
@@ -130,6 +142,12 @@ public class SlotRulesTests
 			wilds.Add(Wilds((SlotModel)slot.GetValue(UISlotController.instance)));
 		}
 		Assert.Equal(new[] { new[] { 0, 7, 12, 14 }, new[] { 0, 10, 12 }, new[] { 0, 12 }, new[] { 12 } }, wilds);
+		// The low set's own mark goes in, whatever the high set holds first.
+		SlotModel m = (SlotModel)slot.GetValue(UISlotController.instance);
+		m.replace_info_high = new Dictionary<EExtraMarkType, ReplaceInfo> { { EExtraMarkType.bonus, BonusAtTwo(m) } };
+		PlayerPrefs.SetString("first_enter", DateTime.Now.AddDays(-3).ToBinary().ToString());
+		typeof(UISlotController).GetMethod("CheckChangeExpire", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(UISlotController.instance, null);
+		Assert.Equal(new[] { 0, 12 }, Wilds(m));
 		File.Delete(prefs);
 	}
 

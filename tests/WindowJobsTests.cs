@@ -280,6 +280,10 @@ public class WindowJobsTests : IDisposable
 		Game.Run("back;wait 1");
 		Assert.Equal("windows: wnd_shop", Windows());
 		Assert.Equal(3, WindowManager.count_window_in_list());
+		new WindowData(EGameWindow.wnd_rate_us, null).show();
+		Game.Run("wait 1;send wnd_rate_us hide;wait 1");
+		Assert.Equal("windows: wnd_shop", Windows());
+		Assert.Equal(3, WindowManager.count_window_in_list());
 		Game.Run("send wnd_shop hide;wait 1;send wnd_settings hide;wait 1");
 		Assert.Equal("windows: wnd_help", Windows());
 		Assert.False(emptied);

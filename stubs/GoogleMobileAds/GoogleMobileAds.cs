@@ -65,5 +65,7 @@ namespace GoogleMobileAds.Api
 				if (AdClosed != null) AdClosed(this, EventArgs.Empty);
 			});
 		}
+
+		public void Destroy() { loaded = false; }
 	}
 }
