@@ -144,7 +144,7 @@ public class AdsManager : MonoBehaviour
 		Chartboost.cacheInterstitial(CBLocation.Default);
 		// AppLovin reports back through Unity messages sent to this GameObject by name, which
 		// arrive at onAppLovinEventReceived.
-		AppLovin.SetUnityAdListener(base.gameObject.name);
+		AppLovin.SetUnityAdListener(gameObject.name);
 		AppLovin.PreloadInterstitial();
 		AppLovin.LoadRewardedInterstitial();
 		Vungle.init(vungleAppId, vungleAppId, string.Empty);
@@ -409,11 +409,9 @@ public class AdsManager : MonoBehaviour
 			return;
 		}
 		string text = string.Empty;
-		foreach (AdsRate.Advertisers remainingRewardedVideoAdvertiser in remainingRewardedVideoAdvertisers)
+		foreach (AdsRate.Advertisers advertiser in remainingRewardedVideoAdvertisers)
 		{
-			string text2 = text;
-			AdsRate.Advertisers advertisers = remainingRewardedVideoAdvertiser;
-			text = text2 + advertisers.ToString() + ",";
+			text = text + advertiser.ToString() + ",";
 		}
 		UnityEngine.Debug.Log("Avalible Advertisers:" + text);
 		AdsRate.Advertisers randomAdvertiser;
@@ -486,11 +484,9 @@ public class AdsManager : MonoBehaviour
 			return;
 		}
 		string text = string.Empty;
-		foreach (AdsRate.Advertisers remainingStaticAdvertiser in remainingStaticAdvertisers)
+		foreach (AdsRate.Advertisers advertiser in remainingStaticAdvertisers)
 		{
-			string text2 = text;
-			AdsRate.Advertisers advertisers = remainingStaticAdvertiser;
-			text = text2 + advertisers.ToString() + ",";
+			text = text + advertiser.ToString() + ",";
 		}
 		UnityEngine.Debug.Log("Avalible Advertisers:" + text);
 		AdsRate.Advertisers randomAdvertiser;
@@ -592,10 +588,8 @@ public class AdsManager : MonoBehaviour
 	/// </summary>
 	private IEnumerator loadJson()
 	{
-		string platform = string.Empty;
-		string package = string.Empty;
-		platform = "Android";
-		package = GameConfData.Instance.m_BundleAndroid;
+		string platform = "Android";
+		string package = GameConfData.Instance.m_BundleAndroid;
 		string url = "https://otherapps.example/ads2.json?platform=" + platform + "&package=" + package + "&ad_type=apps_list";
 		WWW www = new WWW(url);
 		yield return www;

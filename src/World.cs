@@ -94,8 +94,7 @@ public class World : MonoBehaviour
 
 	void InitPortraitSupport()
 	{
-		bool allowAutorotation = false;
-		allowAutorotation = AndroidRotationLockUtil.AllowAutorotation();
+		bool allowAutorotation = AndroidRotationLockUtil.AllowAutorotation();
 
 		Screen.autorotateToPortrait = true;
 		// Portrait is always allowed and landscape never is; upside-down portrait follows
