@@ -24,7 +24,6 @@ public class LinesCountManager: MonoBehaviour
 	void SetLinesCountContent()
 	{
 		int curr_lines = World.player.get_last_bet_lines();
-		int max_lines = GameData.max_lines(1);
 
 		if(labelLinesCount != null)
 		{

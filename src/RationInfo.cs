@@ -16,7 +16,7 @@ public class RationInfo
 		float cur_ration = 0;
 		if(deep < ration.Length)
 		{
-			cur_ration = ((float)ration[deep]);
+			cur_ration = ration[deep];
 		}
 
 		return cur_ration;

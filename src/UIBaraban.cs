@@ -133,7 +133,7 @@ public class UIBaraban : MonoBehaviour
             }
             else
             {
-                sprite.transform.localPosition = firstPosition + new Vector3(0f, -(visible_size.y / (float)sprite_count) * i, 0f);
+                sprite.transform.localPosition = firstPosition + new Vector3(0f, -(visible_size.y / sprite_count) * i, 0f);
             }
             if (UIBarabanTools.CheckSpritePosition(sprite, this))
             {
@@ -264,7 +264,7 @@ public class UIBaraban : MonoBehaviour
         switch (rotateDirection)
         {
             case ERotateDirection.Down:
-                return this.transform.TransformPoint(start_position - new Vector3(0, this.visible_size.y / (float)sprite_count * (id + 1), 0));
+                return this.transform.TransformPoint(start_position - new Vector3(0, this.visible_size.y / sprite_count * (id + 1), 0));
         }
 
         return Vector3.zero;
@@ -275,7 +275,7 @@ public class UIBaraban : MonoBehaviour
         switch (rotateDirection)
         {
             case ERotateDirection.Down:
-                return start_position - new Vector3(0, this.visible_size.y / (float)sprite_count * (id + 1), 0);
+                return start_position - new Vector3(0, this.visible_size.y / sprite_count * (id + 1), 0);
         }
 
         return Vector3.zero;

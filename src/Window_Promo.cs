@@ -66,13 +66,13 @@ public class Window_Promo : WindowBase
 
         IEnumerable<string> array = Directory.GetFiles(PromoController.FullPath).Where(x => x.EndsWith(PromoController.Extension));
         var files = array as string[] ?? array.ToArray();
-        iconsAmount = files.ToArray().Length;
+        iconsAmount = files.Length;
         if(iconsAmount > iconsPerPage){
             grid.arrangement = UIGrid.Arrangement.Vertical;
             grid.maxPerLine = 3;
             ButtonRight.SetActiveRecursively(true);
 
-            pageLength = (files.ToArray().Length+iconsPerPage-1)/iconsPerPage;
+            pageLength = (files.Length+iconsPerPage-1)/iconsPerPage;
 
             for (int i = 0; i < pageLength; i++) {
                 for (int j = 0; j < 4; j++) {
