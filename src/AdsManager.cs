@@ -44,7 +44,7 @@ public class AdsManager : MonoBehaviour
 	/// Read from GameConfData when this class is first touched, so that singleton must already be
 	/// set up by then.
 	/// </summary>
-	private static readonly string ApplovinKey = GameConfData.Instance.m_AppLovingKey;
+	private static readonly string ApplovinKey = GameConfData.Instance.m_AppLovinKey;
 
 	private static readonly string admobUnitId = GameConfData.Instance.m_AndroidAdMobInter;
 

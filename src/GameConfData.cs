@@ -30,7 +30,7 @@ class GameConfData
 	public string m_MATconversionKey = string.Empty;
 	public string m_MatIdAndroid = string.Empty;
 	public string m_MatIdIOS = string.Empty;
-	public string m_AppLovingKey = string.Empty;
+	public string m_AppLovinKey = string.Empty;
 	public string m_GoogleAnalytics = string.Empty;
 	public string m_AndroidAdMobBanner = string.Empty;
 	public string m_AndroidAdMobInter = string.Empty;
@@ -96,7 +96,7 @@ class GameConfData
 						m_MATconversionKey = reader.ReadString();
 						m_MatIdAndroid = reader.ReadString();
 						m_MatIdIOS = reader.ReadString();
-						m_AppLovingKey = reader.ReadString();
+						m_AppLovinKey = reader.ReadString();
 						// The read order differs from the declaration order here; the file's
 						// order, not the declarations, decides which string lands in which field.
 						m_VungleAppId = reader.ReadString();
