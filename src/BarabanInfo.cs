@@ -26,11 +26,11 @@ public class BarabanInfo
 		int startPos = Random.Range(0, marks.Length);
 		int[] rnd_marks = new int[count];
 
-		int id = 0;
-		while(id < count)
+		int i = 0;
+		while(i < count)
 		{
-			rnd_marks[id] = marks[startPos++];
-			id++;
+			rnd_marks[i] = marks[startPos++];
+			i++;
 			if(startPos >= marks.Length)
 				startPos = 0;
 		}

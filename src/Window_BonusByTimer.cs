@@ -14,7 +14,7 @@ public class Window_BonusByTimer : WindowBase
 	{
 		base.OnWindowShow();
 
-		StartCoroutine(hideD());
+		StartCoroutine(hideDelayed());
 	}
 
 	internal override bool CanShowBanner()
@@ -22,7 +22,7 @@ public class Window_BonusByTimer : WindowBase
 		return true;
 	}
 
-	IEnumerator hideD()
+	IEnumerator hideDelayed()
 	{
 		TweenValue.BeginUILabel(labelBonus.gameObject, labelBonus.transform, 1.0f, 0.0f, PlayerPrefs.GetInt("rewarded_prize", 2000) * 2);
 		yield return new WaitForSeconds(2.0f);

@@ -43,7 +43,7 @@ public class Window_WinBigWin : WindowBase
 
     public override void OnWindowShow(){
         base.OnWindowShow();
-        StartCoroutine(hideD());
+        StartCoroutine(hideDelayed());
     }
 
     IEnumerator textureAnim() {
@@ -57,7 +57,7 @@ public class Window_WinBigWin : WindowBase
         }
     }
 
-    IEnumerator hideD()
+    IEnumerator hideDelayed()
     {
         yield return new WaitForSeconds(0.6f);
 

@@ -53,10 +53,10 @@ public class Window_WinMegaWin : WindowBase
 
     public override void OnWindowShow(){
         base.OnWindowShow();
-        StartCoroutine(hideD());
+        StartCoroutine(hideDelayed());
     }
 
-    IEnumerator hideD()
+    IEnumerator hideDelayed()
     {
         yield return new WaitForSeconds(0.6f);
 
